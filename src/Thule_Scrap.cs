@@ -48,7 +48,7 @@ namespace Thule_Scrap
 
         // Złom zarejestrowany w Awake: para (przedmiot, nazwa przedmiotu-wzorca gry).
         // Czyta ją ZlomLatki.
-        internal static readonly List<(Item item, string wzorItemName)> Zlom
+        internal static readonly List<(Item item, string nazwaWzoru)> Zlom
             = new List<(Item, string)>();
 
         /// <summary>
