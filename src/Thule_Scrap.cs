@@ -29,7 +29,7 @@ namespace Thule_Scrap
     public class RzucanyModu : StunGrenadeItem { }
     public class BronModu : Shovel { }
 
-    [BepInPlugin("Nordwind.Thule_Scrap", "Thule_Scrap", "0.3.0")]
+    [BepInPlugin(MyPluginInfo.PLUGIN_GUID, MyPluginInfo.PLUGIN_NAME, MyPluginInfo.PLUGIN_VERSION)]
     [BepInDependency("evaisa.lethallib", BepInDependency.DependencyFlags.HardDependency)]
     public class Plugin : BaseUnityPlugin
     {
@@ -37,7 +37,7 @@ namespace Thule_Scrap
         /// The Harmony id equals the plugin GUID; the instance does nothing until PatchAll runs at
         /// the end of Awake.
         /// </summary>
-        private readonly Harmony _harmony = new("Nordwind.Thule_Scrap");
+        private readonly Harmony _harmony = new(MyPluginInfo.PLUGIN_GUID);
 
         /// <summary>
         /// Assigned first thing in Awake, so it must not be used before the plugin wakes.
@@ -89,7 +89,7 @@ namespace Thule_Scrap
             Zarejestruj(bundle, folder: "RoofBikeRack",  wzor: "StopSign",     rzadkosc: 50);
 
             _harmony.PatchAll(typeof(Plugin).Assembly);
-            Log.LogInfo($"Thule_Scrap 0.3.0 załadowany. Złom: {string.Join(", ", Zlom.ConvertAll(z => z.item.itemName))}.");
+            Log.LogInfo($"Thule_Scrap {MyPluginInfo.PLUGIN_VERSION} załadowany. Złom: {string.Join(", ", Zlom.ConvertAll(z => z.item.itemName))}.");
         }
 
         /// <summary>
